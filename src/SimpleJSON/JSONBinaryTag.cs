@@ -1,0 +1,18 @@
+using System;
+using UnityEngine;
+namespace SimpleJSON
+{
+	/// <summary>
+	/// Tags carry explicit numbers starting at 1; changing one changes what stored tags mean.
+	/// </summary>
+	public enum JSONBinaryTag
+	{
+		Array			= 1,
+		Class			= 2,
+		Value			= 3,
+		IntValue		= 4,
+		DoubleValue		= 5,
+		BoolValue		= 6,
+		FloatValue		= 7,
+	}
+}
