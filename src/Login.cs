@@ -15,10 +15,10 @@ public class Login : MonoBehaviour
     
     public CanvasGroup darkerCG;
 
-    private string url = "https://game-server.example/login";
-    private string urlQuiz = "https://game-server.example/quizz";
-    private string urlDataScore = "https://game-server.example/bonuscoins";
-    private string urlSinc = "https://game-server.example/gamesinc";
+    public string url = "https://game-server.example/login";
+    public string urlQuiz = "https://game-server.example/quizz";
+    public string urlDataScore = "https://game-server.example/bonuscoins";
+    public string urlSinc = "https://game-server.example/gamesinc";
 
 
     public GameObject Popups;

@@ -92,7 +92,7 @@ namespace UnityEngine.SceneManagement
 			}
 		}
 
-		/// <summary>Runs frames while a coroutine is still running (waiting on a request, a timer or a frame), at least one and at most maxFrames.</summary>
+		/// <summary>Runs frames while a Start is pending or a coroutine still runs (waiting on a request, a timer or a frame), at least one and at most maxFrames.</summary>
 		public static int RunUntilIdle(int maxFrames = 3000)
 		{
 			DateTime limit = DateTime.Now.AddSeconds(20);
@@ -102,7 +102,7 @@ namespace UnityEngine.SceneManagement
 				if (routines.Any(r => r.wait is WWW w && !w.isDone)) Thread.Sleep(2);
 				Frame();
 				n++;
-			} while ((routines.Count > 0 || loads.Count > 0) && n < maxFrames && DateTime.Now < limit);
+			} while ((routines.Count > 0 || loads.Count > 0 || Behaviours().Any(m => !m.started && m.enabled)) && n < maxFrames && DateTime.Now < limit);
 			return n;
 		}
 
