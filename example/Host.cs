@@ -105,7 +105,13 @@ public static class Host
 		if (audio != null) parts.Add("audio=" + (audio.isPlaying ? "playing" : "stopped") + " mute=" + audio.mute);
 		Button button = go.GetComponent<Button>();
 		if (button != null) parts.Add("button=" + (button.enabled ? "on" : "off"));
+		Rigidbody body = go.GetComponent<Rigidbody>();
+		if (body != null) parts.Add("velocity=" + body.velocity);
 		parts.Add("position=" + go.transform.position + " scale=" + go.transform.localScale);
+		// The scripts' public static state, such as the score, the lives or the copter's game over.
+		foreach (MonoBehaviour mb in go.GetComponentsInChildren<MonoBehaviour>().Where(m => m.gameObject == go))
+			foreach (var f in mb.GetType().GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static))
+				parts.Add(mb.GetType().Name + "." + f.Name + "=" + f.GetValue(null));
 		string shown = name + ": " + string.Join(" ", parts) + "\n";
 		if (GUI.labels.Count > 0) shown += "gui: " + string.Join(" | ", GUI.labels) + "\n";
 		return shown;

@@ -865,8 +865,7 @@ public class AlcaldiaDetailHandler : MonoBehaviour
 		}
 
 		/// <summary>
-		/// Rows are missions 1–7 and columns are measures A–C, in percent. There is no row for
-		/// mission 8.
+		/// Rows are missions 1–8 and columns are measures A–C, in percent.
 		/// </summary>
 		private float[,] reductionsPerfect = new float[,] 
 		{
@@ -876,14 +875,15 @@ public class AlcaldiaDetailHandler : MonoBehaviour
 			{0.73f, 0.88f, 0.81f},
 			{1.66f, 1.82f, 3.26f},
 			{5.92f, 5.29f, 7.12f},
-			{20.46f, 11.52f, 8.91f}
+			{20.46f, 11.52f, 8.91f},
+			{25f, 25f, 25f}
 		};
 
 		private string PercentForGame(int gameIndex, int v)
 		{
 			// The value is divided by 100 because "P2" multiplies by 100. For example, 3.62
 			// becomes 0.0362 and then "3.62 %", with separator and spacing set by the current
-			// culture. Index 8 is out of range and throws.
+			// culture.
 			return (reductionsPerfect[gameIndex - 1, v] / 100f).ToString("P2");
 		}
 	}

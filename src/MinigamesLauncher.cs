@@ -137,11 +137,11 @@ public class MinigamesLauncher : MonoBehaviour
     }
 
     /// <summary>
-    /// This needs buttonIdentifier to have run first, as goToQuizGame does, or the cached groups
-    /// are null.
+    /// Finds the open popup and the alcaldía first, as goToQuizGame does.
     /// </summary>
     public void alcaldiaFadeIn()
     {
+        buttonIdentifier();
         _cgPopupOn.alpha = 0;
         _cgPopupOn.interactable = false;
         _cgPopupOn.blocksRaycasts = false;

@@ -40,8 +40,8 @@ public class PlayerPrefsManager : MonoBehaviour {
 			"'avatar':'"+ PlayerPrefs.GetString("avatar") + "'," +
 			"'totalBonus':'"+ PlayerPrefs.GetString("totalBonus") + "'," +
 			"'totalCoins':'"+ PlayerPrefs.GetString("totalCoins") + "'," +
-			"'sound':'"+ PlayerPrefs.GetString("sound") + "'," +
-			"'music':'"+ PlayerPrefs.GetString("music") + "'," +
+			"'sound':'"+ PlayerPrefs.GetString("SonidoFX") + "'," +
+			"'music':'"+ PlayerPrefs.GetString("SonidoMusica") + "'," +
 			"'statusStage1': {" +
 				"'game1A':'"+ PlayerPrefs.GetString("game1A") + "'," +
 				"'game1B':'"+ PlayerPrefs.GetString("game1B") + "'," +

@@ -83,10 +83,10 @@ public class QuizController : MonoBehaviour
 
             Debug.Log("---");
 
-            // Random.Range with ints excludes the upper bound. With 8 lists this picks sector 1 to
-            // 7, so this branch never picks the last list.
+            // Random.Range with ints excludes the upper bound, so Count + 1 lets it pick any of the
+            // 8 lists, the last included.
             if(originalGameIndex==8){
-                _gameIndex = UnityEngine.Random.Range(1, quizLevels.Count);
+                _gameIndex = UnityEngine.Random.Range(1, quizLevels.Count + 1);
             }
             // The out argument here is the _currentArray field, so the chosen sector's list stays
             // current for setQuizTexts.

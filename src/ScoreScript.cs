@@ -36,7 +36,21 @@ public class ScoreScript : MonoBehaviour
     }
 
 
+    /// <summary>
+    /// The ball sent this upwards on reaching the BallLost zone: it waits on the paddle until the
+    /// player releases the button.
+    /// </summary>
+    void ballLost()
+    {
+        playerController.ballHitPaddle = true;
+    }
+
       void OnGUI()
     {
+        // Laid out for the native 1024x768 and scaled to the screen.
+        float sx = Screen.width / nativeWidth;
+        float sy = Screen.height / nativeHeight;
+        GUI.Label(new Rect(10 * sx, 10 * sy, 200 * sx, 30 * sy), "Puntos: " + Score);
+        GUI.Label(new Rect(nativeWidth * sx - 210 * sx, 10 * sy, 200 * sx, 30 * sy), "Vidas: " + Lives);
     }
 }
