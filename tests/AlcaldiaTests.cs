@@ -61,7 +61,12 @@ public class AlcaldiaTests
 		Assert.Equal("0", Game.Pref("element2A"));
 
 		PlayerPrefs.SetString("totalCoins", "100");
-		Game.Run("click b_comprar-1", "click b_comprar-2");
+		Game.Run("click b_comprar-1");
+		PlayerPrefs.SetString("totalCoins", "10");
+		Game.Run("click b_comprar-2");
+		Assert.Equal("¡No tienes suficiente dinero para adquirir esta medida!", Game.Text("t_detalle-aviso"));
+		PlayerPrefs.SetString("totalCoins", "60");
+		Game.Run("click b_comprar-2");
 		Assert.Equal("40", Game.Pref("totalCoins"));
 		Assert.Equal((12.66f + 20.93f).ToString(), Game.Pref("totalBonus"));
 		Assert.Equal("18", Game.Pref("Percent"));

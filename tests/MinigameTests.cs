@@ -28,6 +28,7 @@ public class MinigameTests
 		Assert.Equal(99, Object.FindObjectsOfType<explosionParticle>().Length);
 		Game.Run("frames 80");
 		Assert.Empty(Object.FindObjectsOfType<explosionParticle>());
+		Assert.True(Game.Get<Renderer>("Stars").material.mainTextureOffset.y < 0);
 		Assert.True(blast == null);
 
 		Game.Run("hit Ball BallLost");

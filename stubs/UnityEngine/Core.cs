@@ -165,8 +165,6 @@ namespace UnityEngine
 			set => localPosition = _parent == null ? value : value - _parent.position;
 		}
 		public Quaternion rotation { get => Quaternion.Euler(eulerAngles); set => eulerAngles = value.eulerAngles; }
-		public int childCount => children.Count;
-		public Transform GetChild(int i) => children[i];
 
 		/// <summary>A direct child by name, active or not.</summary>
 		public Transform FindChild(string n) => children.FirstOrDefault(c => c.name == n);
