@@ -74,7 +74,7 @@ public static class Host
 
 	static void Contact(GameObject target, GameObject other)
 	{
-		foreach (MonoBehaviour mb in target.GetComponentsInChildren<MonoBehaviour>().Where(m => m.gameObject == target))
+		foreach (MonoBehaviour mb in target.GetComponents<MonoBehaviour>())
 		{
 			if (other.GetComponent<Collider2D>() != null)
 				SceneManager.Send(mb, "OnTriggerEnter2D", other.GetComponent<Collider2D>());
@@ -109,7 +109,7 @@ public static class Host
 		if (body != null) parts.Add("velocity=" + body.velocity);
 		parts.Add("position=" + go.transform.position + " scale=" + go.transform.localScale);
 		// The scripts' public static state, such as the score, the lives or the copter's game over.
-		foreach (MonoBehaviour mb in go.GetComponentsInChildren<MonoBehaviour>().Where(m => m.gameObject == go))
+		foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>())
 			foreach (var f in mb.GetType().GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static))
 				parts.Add(mb.GetType().Name + "." + f.Name + "=" + f.GetValue(null));
 		string shown = name + ": " + string.Join(" ", parts) + "\n";

@@ -65,7 +65,7 @@ public static class Scenes
 
 	static void Splash()
 	{
-		var go = new GameObject("SplashScreen", typeof(SplashScreen), typeof(AudioSource), typeof(soundOptions));
+		new GameObject("SplashScreen", typeof(SplashScreen), typeof(AudioSource), typeof(soundOptions));
 	}
 
 	static void City()
@@ -364,9 +364,11 @@ public static class Scenes
 		ball.transform.localPosition = new Vector3(0, -8, 0);
 		ball.GetComponent<Rigidbody>().velocity = new Vector3(0, 15, 0);
 		foreach (var (name, x, y) in new[] { ("WallLeft", -17f, 0f), ("WallRight", 17f, 0f), ("WallTop", 0f, 12f) })
-			Obj(name, level, typeof(Collider)).transform.localPosition = new Vector3(x, y, 0);
-		foreach (Transform wall in level)
-			wall.gameObject.tag = wall.name.StartsWith("Wall") ? "Wall" : wall.gameObject.tag;
+		{
+			GameObject wall = Obj(name, level, typeof(Collider));
+			wall.tag = "Wall";
+			wall.transform.localPosition = new Vector3(x, y, 0);
+		}
 		level.FindChild("WallTop").gameObject.AddComponent<DestroyOnTouch>();
 		Obj("BallLost", level, typeof(Collider)).tag = "BallLost";
 

@@ -106,11 +106,10 @@ namespace UnityEngine.SceneManagement
 			return n;
 		}
 
-		static IEnumerable<MonoBehaviour> Behaviours() =>
-			objects.Where(g => g.inScene && g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>()).Where(c => !c.destroyed);
+		static IEnumerable<MonoBehaviour> Behaviours() => Active<MonoBehaviour>();
 
 		internal static IEnumerable<T> Active<T>() where T : Object =>
-			objects.Where(g => g.inScene && g.activeInHierarchy).SelectMany(g => g.components.Where(c => !c.destroyed).OfType<T>());
+			objects.Where(g => g.inScene && g.activeInHierarchy).SelectMany(g => g.GetComponents<T>());
 
 		internal static void Add(GameObject go) { go.inScene = true; objects.Add(go); }
 
@@ -236,30 +235,35 @@ namespace UnityEngine.SceneManagement
 			if (r.wait is WaitForSeconds ws) r.resumeAt = Time.time + ws.seconds;
 		}
 
+		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
+
+		/// <summary>The script's method of that name, whatever its access; looked up once a type.</summary>
 		static MethodInfo Method(Type type, string name)
 		{
-			for (Type t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
-			{
-				MethodInfo m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).FirstOrDefault(x => x.Name == name);
-				if (m != null) return m;
-			}
-			return null;
+			if (methods.TryGetValue((type, name), out MethodInfo found)) return found;
+			for (Type t = type; found == null && t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+				found = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).FirstOrDefault(x => x.Name == name);
+			return methods[(type, name)] = found;
+		}
+
+		static object Invoke(MonoBehaviour mb, MethodInfo m, object[] args)
+		{
+			try { return m.Invoke(mb, m.GetParameters().Length == 0 ? null : args); }
+			catch (TargetInvocationException e) { Debug.LogError(e.InnerException.ToString()); return null; }
 		}
 
 		internal static object Call(MonoBehaviour mb, string name, params object[] args)
 		{
 			MethodInfo m = Method(mb.GetType(), name);
-			if (m == null) return null;
-			try { return m.Invoke(mb, m.GetParameters().Length == 0 ? null : args); }
-			catch (TargetInvocationException e) { Debug.LogError(e.InnerException.ToString()); return null; }
+			return m == null ? null : Invoke(mb, m, args);
 		}
 
 		/// <summary>Calls a message method on one script when it has it; true when it had it.</summary>
 		public static bool Send(MonoBehaviour mb, string name, params object[] args)
 		{
-			if (Method(mb.GetType(), name) == null) return false;
-			object result = Call(mb, name, args);
-			if (result is IEnumerator routine) mb.StartCoroutine(routine);
+			MethodInfo m = Method(mb.GetType(), name);
+			if (m == null) return false;
+			if (Invoke(mb, m, args) is IEnumerator routine) mb.StartCoroutine(routine);
 			return true;
 		}
 	}
