@@ -12,7 +12,8 @@ public static class Program
 		GameServer server = null;
 		if (string.IsNullOrEmpty(url))
 		{
-			server = GameServer.OnFreePort();
+			// Its tokens and synced progress are kept in carbono.server.json, as a server keeps them between runs.
+			server = GameServer.OnFreePort("carbono.server.json");
 			url = server.Url;
 		}
 		Scenes.serverUrl = url.TrimEnd('/') + "/";

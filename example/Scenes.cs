@@ -16,6 +16,8 @@ public static class Scenes
 	{
 		SceneManager.Register("SplashScreen", Splash);
 		SceneManager.Register("_Carbono2050", City);
+		// soundOptions opens "menu": the game's menu is the city map with its welcome panel.
+		SceneManager.Register("menu", City);
 		SceneManager.Register("Industria_Brickanoid_4", () => Brickanoid(4));
 		SceneManager.Register("Bono_Brickanoid_8", () => Brickanoid(8));
 		SceneManager.Register("Transporte_Copter_1", Copter);
@@ -65,7 +67,8 @@ public static class Scenes
 
 	static void Splash()
 	{
-		new GameObject("SplashScreen", typeof(SplashScreen), typeof(AudioSource), typeof(soundOptions));
+		// soundOptions starts first, so the splash's own load of _Carbono2050 is the last one and stays.
+		new GameObject("SplashScreen", typeof(soundOptions), typeof(AudioSource), typeof(SplashScreen));
 	}
 
 	static void City()
@@ -250,7 +253,7 @@ public static class Scenes
 		closeAlcaldia.imageCityMap = cityCG;
 		closeAlcaldia.imagePopupDarker = darker;
 		closeAlcaldia.GetComponent<Button>().onClick.AddListener(closeAlcaldia.clickHandleButtonClose);
-		Btn("b_easymoney", alcaldiaCG.transform, detail.EasyMoney);
+		Btn("b_easymoney", alcaldiaCG.transform, detail.EasyMoney, openAlcaldia.openAlcaldia);
 
 		CanvasGroup quizCG = Panel("ImagePopupQuizs", popups.transform, false);
 		var quiz = quizCG.gameObject.AddComponent<QuizController>();

@@ -1,6 +1,7 @@
 // Stand-in for the game's server: answers /login, /quizz, /bonuscoins and /gamesinc on loopback,
 // from the users and the stage table in users.json and stages.json beside it. Progress that a sync
-// sends is kept in memory for the next login. Not the real server.
+// sends is kept for the next login; given a state file, the tokens it issued and the users' progress are
+// written there and read back at the next start. Not the real server.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -18,28 +19,38 @@ public sealed class GameServer : IDisposable
 	readonly JsonArray users;
 	readonly JsonObject stages;
 	readonly Dictionary<string, JsonObject> sessions = new Dictionary<string, JsonObject>();
+	readonly string stateFile;
 
 	public string Url { get; }
 
-	public GameServer(string url)
+	/// <summary>Without a state file, each start begins from the shipped users.json.</summary>
+	public GameServer(string url, string stateFile = null)
 	{
 		Url = url.TrimEnd('/') + "/";
+		this.stateFile = stateFile;
 		string data = Path.Combine(AppContext.BaseDirectory, "GameServerData");
 		users = JsonNode.Parse(File.ReadAllText(Path.Combine(data, "users.json"))).AsArray();
 		stages = JsonNode.Parse(File.ReadAllText(Path.Combine(data, "stages.json"))).AsObject();
+		if (stateFile != null && File.Exists(stateFile))
+		{
+			JsonNode state = JsonNode.Parse(File.ReadAllText(stateFile));
+			users = state["users"].AsArray();
+			foreach (var session in state["sessions"].AsObject())
+				sessions[session.Key] = User((string)session.Value);
+		}
 		listener.Prefixes.Add(Url);
 		listener.Start();
 		Task.Run(Serve);
 	}
 
 	/// <summary>Starts on a free port of 127.0.0.1.</summary>
-	public static GameServer OnFreePort()
+	public static GameServer OnFreePort(string stateFile = null)
 	{
 		var probe = new TcpListener(IPAddress.Loopback, 0);
 		probe.Start();
 		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
 		probe.Stop();
-		return new GameServer("http://127.0.0.1:" + port + "/");
+		return new GameServer("http://127.0.0.1:" + port + "/", stateFile);
 	}
 
 	public static void Main(string[] args)
@@ -101,6 +112,7 @@ public sealed class GameServer : IDisposable
 				for (int n = 1; n <= 8; n++)
 					if (form.TryGetValue("statusStage" + n, out string status))
 						user["statusStage" + n] = Status(status);
+				Keep();
 				Reply(context, 200, "{\"result\":\"OK\"}");
 				break;
 			default:
@@ -111,15 +123,28 @@ public sealed class GameServer : IDisposable
 
 	string Login(string email, string password)
 	{
-		JsonObject user = users.Select(u => u.AsObject()).FirstOrDefault(u => (string)u["email"] == email);
+		JsonObject user = User(email);
 		if (user == null || (string)user["password"] != password)
 			return "{\"result\":\"KO\"}";
 		string token = Guid.NewGuid().ToString("N");
 		sessions[token] = user;
+		Keep();
 		var answer = new JsonObject { ["result"] = "OK", ["token"] = token, ["iduser"] = user["iduser"]?.DeepClone(), ["username"] = user["username"]?.DeepClone(), ["email"] = email };
 		foreach (string key in profile.Concat(Enumerable.Range(1, 8).Select(n => "statusStage" + n)))
 			answer[key] = user[key]?.DeepClone();
 		return answer.ToJsonString();
+	}
+
+	JsonObject User(string email) => users.Select(u => u.AsObject()).FirstOrDefault(u => (string)u["email"] == email);
+
+	/// <summary>Writes the users, with what syncs sent, and the issued tokens to the state file.</summary>
+	void Keep()
+	{
+		if (stateFile == null) return;
+		var tokens = new JsonObject();
+		foreach (var session in sessions)
+			tokens[session.Key] = session.Value["email"].DeepClone();
+		File.WriteAllText(stateFile, new JsonObject { ["users"] = users.DeepClone(), ["sessions"] = tokens }.ToJsonString());
 	}
 
 	/// <summary>Reads "{elementA:1, elementB:0, ...}" as the sync writes it.</summary>
