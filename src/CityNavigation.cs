@@ -158,7 +158,7 @@ public class CityNavigation : MonoBehaviour {
 					// Panning moves the map by the finger delta times speed, e.g. 10 pixels of
 					// finger movement give 25 units.
 					cityMap.transform.Translate (delta.x * speed, 0, 0);
-				} else {
+				} else if (isMoveX) {
 					// At the limit panning on this axis locks until the coroutine moves the map
 					// back and unlocks it.
 					isMoveX = false;
@@ -168,7 +168,7 @@ public class CityNavigation : MonoBehaviour {
 				float posX = (cityMapRectTransform.sizeDelta[0] * currentScale - Screen.width) * 0.5f + Screen.width * 0.5f;
 				if (cityMap.transform.position.x < posX && isMoveX == true) {
 					cityMap.transform.Translate (delta.x * speed, 0, 0);
-				} else {
+				} else if (isMoveX) {
 					isMoveX = false;
 					StartCoroutine ("xToRight");
 				}
@@ -179,7 +179,7 @@ public class CityNavigation : MonoBehaviour {
 				float posY = (cityMapRectTransform.sizeDelta [1] * currentScale - Screen.height) * 0.5f + Screen.height * 0.5f;
 				if (cityMap.transform.position.y < posY && isMoveY == true) {
 					cityMap.transform.Translate (0, delta.y * speed, 0);
-				} else {
+				} else if (isMoveY) {
 					isMoveY = false;
 					StartCoroutine ("yToUp");
 				}
@@ -187,7 +187,7 @@ public class CityNavigation : MonoBehaviour {
 				float posY = (cityMapRectTransform.sizeDelta [1] * currentScale - Screen.height) * -0.5f + Screen.height * 0.5f;
 				if (cityMap.transform.position.y > posY && isMoveY == true) {
 					cityMap.transform.Translate (0, delta.y * speed, 0);
-				} else {
+				} else if (isMoveY) {
 					isMoveY = false;
 					StartCoroutine ("yToDown");
 				}
@@ -218,6 +218,7 @@ public class CityNavigation : MonoBehaviour {
 		}
 
 		cityMapRectTransform.localScale = new Vector3 (maxScale, maxScale, 1);
+		currentScale = maxScale;
 		isZoom = true;
 	}
 
@@ -234,6 +235,7 @@ public class CityNavigation : MonoBehaviour {
 		}
 		
 		cityMapRectTransform.localScale = new Vector3 (minScale, minScale, 1);
+		currentScale = minScale;
 		isZoom = true;
 	}
 

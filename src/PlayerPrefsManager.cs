@@ -21,6 +21,11 @@ public class PlayerPrefsManager : MonoBehaviour {
 	}
 
 
+	// A stored value escaped for getAllPlayerPrefs, an apostrophe as \u0027 so the quote swap keeps it.
+	private static string jsonPlayerPrefs(string i_name){
+		return SimpleJSON.JSONNode.Escape (PlayerPrefs.GetString (i_name)).Replace ("'", "\\u0027");
+	}
+
 	/// <summary>
 	/// Builds one JSON object from the login, totals and settings keys plus eight statusStageN
 	/// objects, each holding gameNA..C and elementNA..C. Bonus, coins, reduccion, quiz and Percent
@@ -29,88 +34,86 @@ public class PlayerPrefsManager : MonoBehaviour {
 	public static string getAllPlayerPrefs() {
 
 		
-		// Values are spliced in as raw text with no escaping, so a stored value holding a quote or
-		// backslash yields invalid JSON. Keys never written read back as an empty string through
-		// GetString's default.
-		string data = "{'result':'"+ PlayerPrefs.GetString("result") + "'," +
-			"'token':'"+ PlayerPrefs.GetString("token") + "'," +
-			"'iduser':'"+ PlayerPrefs.GetString("iduser") + "'," +
-			"'username':'"+ PlayerPrefs.GetString("username") + "'," +
-			"'email':'"+ PlayerPrefs.GetString("email") + "'," +
-			"'avatar':'"+ PlayerPrefs.GetString("avatar") + "'," +
-			"'totalBonus':'"+ PlayerPrefs.GetString("totalBonus") + "'," +
-			"'totalCoins':'"+ PlayerPrefs.GetString("totalCoins") + "'," +
-			"'sound':'"+ PlayerPrefs.GetString("SonidoFX") + "'," +
-			"'music':'"+ PlayerPrefs.GetString("SonidoMusica") + "'," +
+		// Values are escaped as they are spliced in. Keys never written read back as an empty
+		// string through GetString's default.
+		string data = "{'result':'"+ jsonPlayerPrefs("result") + "'," +
+			"'token':'"+ jsonPlayerPrefs("token") + "'," +
+			"'iduser':'"+ jsonPlayerPrefs("iduser") + "'," +
+			"'username':'"+ jsonPlayerPrefs("username") + "'," +
+			"'email':'"+ jsonPlayerPrefs("email") + "'," +
+			"'avatar':'"+ jsonPlayerPrefs("avatar") + "'," +
+			"'totalBonus':'"+ jsonPlayerPrefs("totalBonus") + "'," +
+			"'totalCoins':'"+ jsonPlayerPrefs("totalCoins") + "'," +
+			"'sound':'"+ jsonPlayerPrefs("SonidoFX") + "'," +
+			"'music':'"+ jsonPlayerPrefs("SonidoMusica") + "'," +
 			"'statusStage1': {" +
-				"'game1A':'"+ PlayerPrefs.GetString("game1A") + "'," +
-				"'game1B':'"+ PlayerPrefs.GetString("game1B") + "'," +
-				"'game1C':'"+ PlayerPrefs.GetString("game1C") + "'," +
-				"'element1A':'"+ PlayerPrefs.GetString("element1A") + "'," +
-				"'element1B':'"+ PlayerPrefs.GetString("element1B") + "'," +
-				"'element1C':'"+ PlayerPrefs.GetString("element1C") + "'" +
+				"'game1A':'"+ jsonPlayerPrefs("game1A") + "'," +
+				"'game1B':'"+ jsonPlayerPrefs("game1B") + "'," +
+				"'game1C':'"+ jsonPlayerPrefs("game1C") + "'," +
+				"'element1A':'"+ jsonPlayerPrefs("element1A") + "'," +
+				"'element1B':'"+ jsonPlayerPrefs("element1B") + "'," +
+				"'element1C':'"+ jsonPlayerPrefs("element1C") + "'" +
 			"}," +
 			"'statusStage2': {" +
-				"'game2A':'"+ PlayerPrefs.GetString("game2A") + "'," +
-				"'game2B':'"+ PlayerPrefs.GetString("game2B") + "'," +
-				"'game2C':'"+ PlayerPrefs.GetString("game2C") + "'," +
-				"'element2A':'"+ PlayerPrefs.GetString("element2A") + "'," +
-				"'element2B':'"+ PlayerPrefs.GetString("element2B") + "'," +
-				"'element2C':'"+ PlayerPrefs.GetString("element2C") + "'" +
+				"'game2A':'"+ jsonPlayerPrefs("game2A") + "'," +
+				"'game2B':'"+ jsonPlayerPrefs("game2B") + "'," +
+				"'game2C':'"+ jsonPlayerPrefs("game2C") + "'," +
+				"'element2A':'"+ jsonPlayerPrefs("element2A") + "'," +
+				"'element2B':'"+ jsonPlayerPrefs("element2B") + "'," +
+				"'element2C':'"+ jsonPlayerPrefs("element2C") + "'" +
 			"}," +
 			"'statusStage3': {" +
-				"'game3A':'"+ PlayerPrefs.GetString("game3A") + "'," +
-				"'game3B':'"+ PlayerPrefs.GetString("game3B") + "'," +
-				"'game3C':'"+ PlayerPrefs.GetString("game3C") + "'," +
-				"'element3A':'"+ PlayerPrefs.GetString("element3A") + "'," +
-				"'element3B':'"+ PlayerPrefs.GetString("element3B") + "'," +
-				"'element3C':'"+ PlayerPrefs.GetString("element3C") + "'" +
+				"'game3A':'"+ jsonPlayerPrefs("game3A") + "'," +
+				"'game3B':'"+ jsonPlayerPrefs("game3B") + "'," +
+				"'game3C':'"+ jsonPlayerPrefs("game3C") + "'," +
+				"'element3A':'"+ jsonPlayerPrefs("element3A") + "'," +
+				"'element3B':'"+ jsonPlayerPrefs("element3B") + "'," +
+				"'element3C':'"+ jsonPlayerPrefs("element3C") + "'" +
 			"}," +
 			"'statusStage4': {" +
-				"'game4A':'"+ PlayerPrefs.GetString("game4A") + "'," +
-				"'game4B':'"+ PlayerPrefs.GetString("game4B") + "'," +
-				"'game4C':'"+ PlayerPrefs.GetString("game4C") + "'," +
-				"'element4A':'"+ PlayerPrefs.GetString("element4A") + "'," +
-				"'element4B':'"+ PlayerPrefs.GetString("element4B") + "'," +
-				"'element4C':'"+ PlayerPrefs.GetString("element4C") + "'" +
+				"'game4A':'"+ jsonPlayerPrefs("game4A") + "'," +
+				"'game4B':'"+ jsonPlayerPrefs("game4B") + "'," +
+				"'game4C':'"+ jsonPlayerPrefs("game4C") + "'," +
+				"'element4A':'"+ jsonPlayerPrefs("element4A") + "'," +
+				"'element4B':'"+ jsonPlayerPrefs("element4B") + "'," +
+				"'element4C':'"+ jsonPlayerPrefs("element4C") + "'" +
 			"}," +
 			"'statusStage5': {" +
-				"'game5A':'"+ PlayerPrefs.GetString("game5A") + "'," +
-				"'game5B':'"+ PlayerPrefs.GetString("game5B") + "'," +
-				"'game5C':'"+ PlayerPrefs.GetString("game5C") + "'," +
-				"'element5A':'"+ PlayerPrefs.GetString("element5A") + "'," +
-				"'element5B':'"+ PlayerPrefs.GetString("element5B") + "'," +
-				"'element5C':'"+ PlayerPrefs.GetString("element5C") + "'" +
+				"'game5A':'"+ jsonPlayerPrefs("game5A") + "'," +
+				"'game5B':'"+ jsonPlayerPrefs("game5B") + "'," +
+				"'game5C':'"+ jsonPlayerPrefs("game5C") + "'," +
+				"'element5A':'"+ jsonPlayerPrefs("element5A") + "'," +
+				"'element5B':'"+ jsonPlayerPrefs("element5B") + "'," +
+				"'element5C':'"+ jsonPlayerPrefs("element5C") + "'" +
 			"}," +
 			"'statusStage6': {" +
-				"'game6A':'"+ PlayerPrefs.GetString("game6A") + "'," +
-				"'game6B':'"+ PlayerPrefs.GetString("game6B") + "'," +
-				"'game6C':'"+ PlayerPrefs.GetString("game6C") + "'," +
-				"'element6A':'"+ PlayerPrefs.GetString("element6A") + "'," +
-				"'element6B':'"+ PlayerPrefs.GetString("element6B") + "'," +
-				"'element6C':'"+ PlayerPrefs.GetString("element6C") + "'" +
+				"'game6A':'"+ jsonPlayerPrefs("game6A") + "'," +
+				"'game6B':'"+ jsonPlayerPrefs("game6B") + "'," +
+				"'game6C':'"+ jsonPlayerPrefs("game6C") + "'," +
+				"'element6A':'"+ jsonPlayerPrefs("element6A") + "'," +
+				"'element6B':'"+ jsonPlayerPrefs("element6B") + "'," +
+				"'element6C':'"+ jsonPlayerPrefs("element6C") + "'" +
 			"}," +
 			"'statusStage7': {" +
-				"'game7A':'"+ PlayerPrefs.GetString("game7A") + "'," +
-				"'game7B':'"+ PlayerPrefs.GetString("game7B") + "'," +
-				"'game7C':'"+ PlayerPrefs.GetString("game7C") + "'," +
-				"'element7A':'"+ PlayerPrefs.GetString("element7A") + "'," +
-				"'element7B':'"+ PlayerPrefs.GetString("element7B") + "'," +
-				"'element7C':'"+ PlayerPrefs.GetString("element7C") + "'" +
+				"'game7A':'"+ jsonPlayerPrefs("game7A") + "'," +
+				"'game7B':'"+ jsonPlayerPrefs("game7B") + "'," +
+				"'game7C':'"+ jsonPlayerPrefs("game7C") + "'," +
+				"'element7A':'"+ jsonPlayerPrefs("element7A") + "'," +
+				"'element7B':'"+ jsonPlayerPrefs("element7B") + "'," +
+				"'element7C':'"+ jsonPlayerPrefs("element7C") + "'" +
 			"}," +
 			"'statusStage8': {" +
-				"'game8A':'"+ PlayerPrefs.GetString("game8A") + "'," +
-				"'game8B':'"+ PlayerPrefs.GetString("game8B") + "'," +
-				"'game8C':'"+ PlayerPrefs.GetString("game8C") + "'," +
-				"'element8A':'"+ PlayerPrefs.GetString("element8A") + "'," +
-				"'element8B':'"+ PlayerPrefs.GetString("element8B") + "'," +
-				"'element8C':'"+ PlayerPrefs.GetString("element8C") + "'" +
+				"'game8A':'"+ jsonPlayerPrefs("game8A") + "'," +
+				"'game8B':'"+ jsonPlayerPrefs("game8B") + "'," +
+				"'game8C':'"+ jsonPlayerPrefs("game8C") + "'," +
+				"'element8A':'"+ jsonPlayerPrefs("element8A") + "'," +
+				"'element8B':'"+ jsonPlayerPrefs("element8B") + "'," +
+				"'element8C':'"+ jsonPlayerPrefs("element8C") + "'" +
 			"}" +
 		"}";
 
-		// Single quotes keep the literal readable in C#; swapping them all for double quotes
-		// afterwards also rewrites any single quote inside a stored value, such as an apostrophe
-		// in a username.
+		// Single quotes keep the literal readable in C#; a stored value holds none by now, so
+		// swapping them all for double quotes only touches the literal.
 		string result = data.Replace("'", "\"");
 
 		return result;

@@ -102,14 +102,14 @@ public class QuizController : MonoBehaviour
     /// <summary>
     /// Returns a position in the sector's list, not the stored question number. It redraws while
     /// the result equals the current QuestionIndex, so the same position never comes twice in a
-    /// row. _gameIndex must be 1 to quizLevels.Count.
+    /// row unless the list holds only one. _gameIndex must be 1 to quizLevels.Count.
     /// </summary>
     private int GetRandomQuestion(int _gameIndex, out List<int> _currentArray){
         _currentArray = quizLevels[_gameIndex - 1];
         int newIndex = -1;
         do{
             newIndex = UnityEngine.Random.Range(0, _currentArray.Count);
-        } while(newIndex == QuestionIndex);
+        } while(newIndex == QuestionIndex && _currentArray.Count > 1);
 
         return newIndex;
     }

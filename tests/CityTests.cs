@@ -43,6 +43,15 @@ public class CityTests
 		float x = map.position.x;
 		Game.Run("touch 500 500 -10 0");
 		Assert.Equal(x - 25, map.position.x, 3);
+
+		// Dragging on past the right limit: one coroutine eases the map back, 1.5 a frame.
+		x = map.position.x;
+		for (int i = 0; i < 6; i++)
+		{
+			Input.SetTouches(new Touch { position = new Vector2(500, 500), deltaPosition = new Vector2(40, 0), phase = TouchPhase.Moved });
+			SceneManager.Frame();
+		}
+		Assert.Equal(x + 100 - 1.5f * 4, map.position.x, 3);
 	}
 
 	[Fact]
@@ -126,11 +135,11 @@ public class CityTests
 		Assert.Equal("0", Game.Pref("Percent"));
 
 		PlayerPrefs.SetString("SonidoFX", "true");
-		PlayerPrefs.SetString("username", "Ana");
+		PlayerPrefs.SetString("username", @"Ana D'Arc ""\o/""");
 		var export = SimpleJSON.JSON.Parse(PlayerPrefsManager.getAllPlayerPrefs());
 		Assert.Equal("true", export["sound"].Value);
 		Assert.Equal("false", export["music"].Value);
-		Assert.Equal("Ana", export["username"].Value);
+		Assert.Equal(@"Ana D'Arc ""\o/""", export["username"].Value);
 		Assert.Equal("0", export["statusStage3"]["element3B"].Value);
 	}
 }

@@ -1,3 +1,4 @@
+using System.Threading.Tasks;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -70,6 +71,13 @@ public class MissionTests
 		// A won quiz does not start again.
 		Game.Run("click b_Quiz-3", "click b_quiz-comenzar");
 		Assert.Equal(0, Game.Alpha("ImagePopupQuizQuestion"));
+
+		// Casas y Edificios has a single question: a right answer shows it again.
+		Game.BootReturning();
+		Game.Run("click b_mision-7", "click b_Quiz-7", "click b_quiz-comenzar");
+		Assert.True(Task.Run(() => Answer(true)).Wait(5000));
+		Assert.Equal(1, Game.Alpha("ImagePopupQuizQuestion"));
+		Assert.Equal("¿Qué bombilla gasta menos?", Game.Text("game-7-quiz-0-pregunta"));
 	}
 
 	[Fact]

@@ -34,7 +34,7 @@ public class ParsingTests
 		var quiz = new XMLParserQuiz();
 		quiz.initXML();
 		for (int s = 1; s <= 8; s++)
-			Assert.True(PlayerPrefs.GetInt("TotalQuizLevel" + s) >= 2);
+			Assert.Equal(s == 7 ? 1 : 2, PlayerPrefs.GetInt("TotalQuizLevel" + s));
 		Assert.NotNull(quiz.getXmlNode("game-1-quiz-0-respuesta-1").Attributes["correct"]);
 		Assert.Null(quiz.getXmlNode("game-1-quiz-0-respuesta-2").Attributes["correct"]);
 

@@ -63,6 +63,8 @@ namespace UnityEngine.SceneManagement
 		public static void Frame()
 		{
 			Time.time += Time.deltaTime;
+			// As in Unity, a coroutine started during this frame resumes from its yield next frame.
+			var waiting = routines.ToList();
 			var live = Behaviours().ToList();
 			foreach (MonoBehaviour mb in live.Where(m => !m.started && m.enabled && m.gameObject.activeInHierarchy))
 			{
@@ -75,7 +77,7 @@ namespace UnityEngine.SceneManagement
 			GUI.labels.Clear();
 			foreach (MonoBehaviour mb in Behaviours().Where(m => m.started && m.enabled).ToList())
 				Send(mb, "OnGUI");
-			foreach (Routine r in routines.ToList())
+			foreach (Routine r in waiting)
 				if (Ready(r)) Step(r);
 			foreach (var d in doomed.Where(d => d.at <= Time.time).ToList())
 			{
