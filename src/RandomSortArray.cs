@@ -6,13 +6,17 @@ using System.Collections;
 /// </summary>
 public class RandomSortArray : System.Collections.IComparer {
 	
+	// Each item keeps the random key it drew first, so the answers agree and a sort never fails.
+	private Hashtable keys = new Hashtable();
+
 	public RandomSortArray()
 	{
 	}
 	
 	public int Compare( System.Object x, System.Object y )
 	{
-		// Returns 1 or -1, never 0, so no two items ever compare equal.
-		return ( Random.value < 0.5f )?1:-1;
+		if (!keys.ContainsKey(x)) keys[x] = Random.value;
+		if (!keys.ContainsKey(y)) keys[y] = Random.value;
+		return ((float)keys[x]).CompareTo((float)keys[y]);
 	}
 }

@@ -1,5 +1,7 @@
 using System.Threading.Tasks;
+using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -117,5 +119,13 @@ public class MissionTests
 			drawn.Add(quiz.GameIndex);
 		}
 		Assert.Equal(new HashSet<int> { 1, 2, 3, 4, 5, 6, 7, 8 }, drawn);
+
+		// The answer shuffle keeps every answer and gives a sort consistent answers.
+		for (int i = 0; i < 3000; i++)
+		{
+			var answers = new ArrayList(Enumerable.Range(1, 17).ToArray());
+			answers.Sort(new RandomSortArray());
+			Assert.Equal(Enumerable.Range(1, 17), answers.Cast<int>().OrderBy(a => a));
+		}
 	}
 }
