@@ -342,6 +342,8 @@ public class Login : MonoBehaviour
         {
             Debug.Log("WWW gamesScoreRequest Ok!: " + www.text);
 
+            // The measures are now the account's, so Percent is counted again from them.
+            PlayerPrefsManager.setPlayerPrefs("Percent", "0");
             for(int j = 1; j <= 8; j++)
             {
                 // The loop yields one frame per stage, so the eight stages are spread over eight
@@ -359,10 +361,8 @@ public class Login : MonoBehaviour
                 PlayerPrefsManager.setPlayerPrefs("reduccion" + j.ToString() + "B", JSON.Parse(www.text)[0]["bonusCoinsStage" + j.ToString()]["reduccionB"].Value);
                 PlayerPrefsManager.setPlayerPrefs("reduccion" + j.ToString() + "C", JSON.Parse(www.text)[0]["bonusCoinsStage" + j.ToString()]["reduccionC"].Value);
 
-                // Percent must already hold an integer string, or int.Parse throws. Each login
-                // adds on top of the stored value rather than recomputing it. For example, Percent
-                // "10" with element3A and element3C both "1" and reduccion3A "5" and reduccion3C
-                // "2" becomes "17".
+                // Each stage adds the reductions of its unlocked measures. For example,
+                // element3A and element3C both "1" with reduccion3A "5" and reduccion3C "2" add 7.
                 int newPercent = int.Parse(PlayerPrefsManager.getPlayerPrefs("Percent"));
                 if (PlayerPrefsManager.getPlayerPrefs("element" + j.ToString() + "C") == "1")
                     newPercent += int.Parse(PlayerPrefsManager.getPlayerPrefs("reduccion" + j.ToString() + "C"));

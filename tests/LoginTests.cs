@@ -29,6 +29,16 @@ public class LoginTests
 		Assert.Equal(0, Game.Alpha("PopupDarker"));
 		Assert.Equal("", Game.Get<InputField>("input_password").text);
 
+		// Logged out, at the next start a measure bought in free play, then logged in again:
+		// Percent is the account's.
+		Game.Run("click Btn_preferencias", "click b_sesion", "load _Carbono2050", "click b_bienvenida-juegolibre", "click b_juegolibre-comenzar");
+		PlayerPrefs.SetString("game2A", "1");
+		Game.Run("click b_mision-2", "click b_alcaldia-2", "click b_easymoney", "click b_alcaldia-mision-2", "click b_comprar-1", "click b_detalle-volver");
+		Assert.Equal("5", Game.Pref("Percent"));
+		Game.Run("click Btn_preferencias", "click b_sesion", "type input_email ana@carbono.test", "type input_password clima2050", "click b_login-comenzar");
+		Assert.Equal("0", Game.Pref("element2A"));
+		Assert.Equal("4", Game.Pref("Percent"));
+
 		// A new player's missing values come as null and take the defaults.
 		Game.Boot();
 		Game.LogIn("luis@carbono.test", "verde");
