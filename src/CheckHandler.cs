@@ -34,7 +34,8 @@ public class CheckHandler : MonoBehaviour {
 			if (this.name.IndexOf("-musica") != -1) {
 				this.onOff = true;
 				this.check.overrideSprite = Resources.Load<Sprite>("UI/check_on");
-				gameCtrl.GetComponent<AudioSource>().Play();
+				// Music already playing goes on rather than starting over.
+				if (!gameCtrl.GetComponent<AudioSource>().isPlaying) gameCtrl.GetComponent<AudioSource>().Play();
 			}
 		} else if (PlayerPrefsManager.getPlayerPrefs("SonidoMusica")=="false") {
 			if (this.name.IndexOf("-musica") != -1) {
