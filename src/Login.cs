@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using SimpleJSON;
-using Debug = UnityEngine.Debug;
 
 /// <summary>
 /// Login panel: validates the credentials, chains login, quiz and bonus requests, stores the

@@ -5,7 +5,6 @@ using System.Xml;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
-using Controls = UnityEngine.UI.CanvasScaler;
 
 /// <summary>
 /// Quiz popup for one sector. It shows a random question, counts right answers in a row, and awards

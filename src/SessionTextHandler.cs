@@ -2,7 +2,6 @@ using SimpleJSON;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
-using Controls = UnityEngine.UI.CanvasScaler;
 
 public class SessionTextHandler : MonoBehaviour
 {

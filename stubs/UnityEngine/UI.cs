@@ -36,8 +36,6 @@ namespace UnityEngine.UI
 		}
 		public ButtonClickedEvent onClick = new ButtonClickedEvent();
 	}
-
-	public class CanvasScaler : Behaviour { }
 }
 
 namespace UnityEngine
