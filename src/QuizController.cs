@@ -101,14 +101,14 @@ public class QuizController : MonoBehaviour
     /// <summary>
     /// Returns a position in the sector's list, not the stored question number. It redraws while
     /// the result equals the current QuestionIndex, so the same position never comes twice in a
-    /// row unless the list holds only one. _gameIndex must be 1 to quizLevels.Count.
+    /// row unless the list holds only one. i_gameIndex must be 1 to quizLevels.Count.
     /// </summary>
-    private int GetRandomQuestion(int _gameIndex, out List<int> _currentArray){
-        _currentArray = quizLevels[_gameIndex - 1];
+    private int GetRandomQuestion(int i_gameIndex, out List<int> o_currentArray){
+        o_currentArray = quizLevels[i_gameIndex - 1];
         int newIndex = -1;
         do{
-            newIndex = UnityEngine.Random.Range(0, _currentArray.Count);
-        } while(newIndex == QuestionIndex && _currentArray.Count > 1);
+            newIndex = UnityEngine.Random.Range(0, o_currentArray.Count);
+        } while(newIndex == QuestionIndex && o_currentArray.Count > 1);
 
         return newIndex;
     }
@@ -122,7 +122,7 @@ public class QuizController : MonoBehaviour
         set
         {
             _questionIndex = value;
-            // Saved so that please() can rebuild the answer id from PlayerPrefs.
+            // Saved so that isCorrectAnswer() can rebuild the answer id from PlayerPrefs.
             PlayerPrefs.SetInt("lorvilorQuestionIndex", _questionIndex);
         }
     }
@@ -318,7 +318,7 @@ public class QuizController : MonoBehaviour
     /// True when the answer's XML node has a "correct" attribute, whatever its value. Any
     /// exception, such as a missing node, counts as a wrong answer.
     /// </summary>
-    bool please(string i_answerIndex)
+    bool isCorrectAnswer(string i_answerIndex)
     {
         string answerToFind = "game-" + GameIndex + "-quiz-" + PlayerPrefs.GetInt("lorvilorQuestionIndex") + "-respuesta-" + i_answerIndex;
 
@@ -354,8 +354,7 @@ public class QuizController : MonoBehaviour
         {
             // int.Parse throws if "GameIndex" is missing, since GetString then returns an empty
             // string.
-            int _gameIndex = int.Parse(PlayerPrefs.GetString("GameIndex"));
-            GameIndex = _gameIndex;
+            GameIndex = int.Parse(PlayerPrefs.GetString("GameIndex"));
             if (PlayerPrefsManager.getPlayerPrefs("SonidoMusica") == "true")
             {
                gameCtrl.GetComponent<AudioSource>().Stop();
@@ -457,8 +456,7 @@ public class QuizController : MonoBehaviour
     public void fromResultToQuestion()
     {
         // Setting GameIndex draws a new question, and setQuizTexts shows the question panel.
-        int _gameIndex = int.Parse(PlayerPrefsManager.getPlayerPrefs("GameIndex"));
-        GameIndex = _gameIndex; 
+        GameIndex = int.Parse(PlayerPrefsManager.getPlayerPrefs("GameIndex"));
 
         quizResult.interactable = false;
         quizResult.blocksRaycasts = false;
@@ -494,7 +492,7 @@ public class QuizController : MonoBehaviour
     /// show the result screen.
     /// </summary>
     public void CheckQuestion(string answerNumber){
-        bool correct = please(answerNumber);
+        bool correct = isCorrectAnswer(answerNumber);
 
         if(correct){
             totalRightQuestions ++;
