@@ -221,8 +221,8 @@ public class Login : MonoBehaviour
                 
                 // The sound flags are stored as strings exactly as the server returned them. The
                 // CheckHandlers re-read them only after the whole chain succeeds.
-                PlayerPrefs.SetString("SonidoFX", node["sound"].Value.ToString());
-                PlayerPrefs.SetString("SonidoMusica", node["music"].Value.ToString());
+                PlayerPrefs.SetString("SonidoFX", node["sound"].Value);
+                PlayerPrefs.SetString("SonidoMusica", node["music"].Value);
 
                 Debug.Log("storage SonidoFX -> " + PlayerPrefs.GetString("SonidoFX"));
                 Debug.Log("storage SonidoMusica -> " + PlayerPrefs.GetString("SonidoMusica"));
@@ -270,29 +270,29 @@ public class Login : MonoBehaviour
     {
         string A = "0", B = "0", C = "0", eA = "0", eB = "0", eC = "0";
 
-        var sCstatus = "statusStage" + game;
-        var arr = node[sCstatus];
+        var statusKey = "statusStage" + game;
+        var status = node[statusKey];
 
-        if (arr.AsObject != null)
+        if (status.AsObject != null)
         {
-            A = arr["gameA"].Value;
-            B = arr["gameB"].Value;
-            C = arr["gameC"].Value;
-            eA = arr["elementA"].Value;
-            eB = arr["elementB"].Value;
-            eC = arr["elementC"].Value;
+            A = status["gameA"].Value;
+            B = status["gameB"].Value;
+            C = status["gameC"].Value;
+            eA = status["elementA"].Value;
+            eB = status["elementB"].Value;
+            eC = status["elementC"].Value;
         }
 
-        var sA = "game" + game.ToString();
-        var sB = "element" + game.ToString();
+        var gameKey = "game" + game.ToString();
+        var elementKey = "element" + game.ToString();
 
-        PlayerPrefs.SetString(sA + "A", A);
-        PlayerPrefs.SetString(sA + "B", B);
-        PlayerPrefs.SetString(sA + "C", C);
+        PlayerPrefs.SetString(gameKey + "A", A);
+        PlayerPrefs.SetString(gameKey + "B", B);
+        PlayerPrefs.SetString(gameKey + "C", C);
 
-        PlayerPrefs.SetString(sB + "A", eA);
-        PlayerPrefs.SetString(sB + "B", eB);
-        PlayerPrefs.SetString(sB + "C", eC);
+        PlayerPrefs.SetString(elementKey + "A", eA);
+        PlayerPrefs.SetString(elementKey + "B", eB);
+        PlayerPrefs.SetString(elementKey + "C", eC);
     }
 
     /// <summary>
@@ -525,16 +525,16 @@ public class Login : MonoBehaviour
     {
         string str = "{";
 
-        string sUname = "game" + t;
-        string sAname = "element" + t;
+        string gameKey = "game" + t;
+        string elementKey = "element" + t;
         
-        str += "elementA:" + PlayerPrefsManager.getPlayerPrefs(sAname + "A");
-        str += ", elementB:" + PlayerPrefsManager.getPlayerPrefs(sAname + "B");
-        str += ", elementC:" + PlayerPrefsManager.getPlayerPrefs(sAname + "C");
+        str += "elementA:" + PlayerPrefsManager.getPlayerPrefs(elementKey + "A");
+        str += ", elementB:" + PlayerPrefsManager.getPlayerPrefs(elementKey + "B");
+        str += ", elementC:" + PlayerPrefsManager.getPlayerPrefs(elementKey + "C");
 
-        str += ", gameA:" + PlayerPrefsManager.getPlayerPrefs(sUname + "A");
-        str += ", gameB:" + PlayerPrefsManager.getPlayerPrefs(sUname + "B");
-        str += ", gameC:" + PlayerPrefsManager.getPlayerPrefs(sUname + "C");
+        str += ", gameA:" + PlayerPrefsManager.getPlayerPrefs(gameKey + "A");
+        str += ", gameB:" + PlayerPrefsManager.getPlayerPrefs(gameKey + "B");
+        str += ", gameC:" + PlayerPrefsManager.getPlayerPrefs(gameKey + "C");
 
         str += "}";
 
@@ -543,20 +543,20 @@ public class Login : MonoBehaviour
 
     JSONClass GetArrayFor(int t)
     {
-        JSONClass array = new JSONClass();
+        JSONClass status = new JSONClass();
 
-        string sUname = "game" + t;
-        string sAname = "element" + t;
+        string gameKey = "game" + t;
+        string elementKey = "element" + t;
 
-        array["elementA"] = PlayerPrefsManager.getPlayerPrefs(sAname + "A");
-        array["elementB"] = PlayerPrefsManager.getPlayerPrefs(sAname + "B");
-        array["elementC"] = PlayerPrefsManager.getPlayerPrefs(sAname + "C");
+        status["elementA"] = PlayerPrefsManager.getPlayerPrefs(elementKey + "A");
+        status["elementB"] = PlayerPrefsManager.getPlayerPrefs(elementKey + "B");
+        status["elementC"] = PlayerPrefsManager.getPlayerPrefs(elementKey + "C");
 
-        array["gameA"] = PlayerPrefsManager.getPlayerPrefs(sUname + "A");
-        array["gameB"] = PlayerPrefsManager.getPlayerPrefs(sUname + "B");
-        array["gameC"] = PlayerPrefsManager.getPlayerPrefs(sUname + "C");
+        status["gameA"] = PlayerPrefsManager.getPlayerPrefs(gameKey + "A");
+        status["gameB"] = PlayerPrefsManager.getPlayerPrefs(gameKey + "B");
+        status["gameC"] = PlayerPrefsManager.getPlayerPrefs(gameKey + "C");
 
-        return array;
+        return status;
     }
 
     #endregion
