@@ -146,9 +146,9 @@ public class MinigamesLauncher : MonoBehaviour
         _cgPopupOn.interactable = false;
         _cgPopupOn.blocksRaycasts = false;
         
-        _cgAlcaldia.GetComponent<CanvasGroup>().alpha = 1;
-        _cgAlcaldia.GetComponent<CanvasGroup>().interactable = true;
-        _cgAlcaldia.GetComponent<CanvasGroup>().blocksRaycasts = true;
+        _cgAlcaldia.alpha = 1;
+        _cgAlcaldia.interactable = true;
+        _cgAlcaldia.blocksRaycasts = true;
     }
 
     private void fadeToQuizGame()
@@ -157,12 +157,12 @@ public class MinigamesLauncher : MonoBehaviour
         _cgPopupOn.interactable = false;
         _cgPopupOn.blocksRaycasts = false;
 
-        _cgQuizs.GetComponent<CanvasGroup>().alpha = 1;
-        _cgQuizs.GetComponent<CanvasGroup>().interactable = true;
-        _cgQuizs.GetComponent<CanvasGroup>().blocksRaycasts = true;
+        _cgQuizs.alpha = 1;
+        _cgQuizs.interactable = true;
+        _cgQuizs.blocksRaycasts = true;
 
-        _cgBeforeQuizs.GetComponent<CanvasGroup>().alpha = 1;
-        _cgBeforeQuizs.GetComponent<CanvasGroup>().interactable = true;
-        _cgBeforeQuizs.GetComponent<CanvasGroup>().blocksRaycasts = true;
+        _cgBeforeQuizs.alpha = 1;
+        _cgBeforeQuizs.interactable = true;
+        _cgBeforeQuizs.blocksRaycasts = true;
     }
 }

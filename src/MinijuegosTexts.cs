@@ -21,8 +21,7 @@ public class MinijuegosTexts : MonoBehaviour {
             if (t.name.IndexOf("t_minijuego-" + gameIndex + "-instrucciones") != -1)
             {
                 Text tInstrucciones = t.GetComponent<Text>();
-                string texInstrucciones = findTextObject(tInstrucciones);
-                tInstrucciones.text = texInstrucciones;
+                tInstrucciones.text = findTextObject(tInstrucciones);
             }
         }
     }
@@ -46,14 +45,10 @@ public class MinijuegosTexts : MonoBehaviour {
                 stringFinal = xmlText.text;
                 if (stringFinal.IndexOf("[Nombre del jugador]") != -1)
                 {
-                    string final = stringFinal;
-                    final = final.Replace("[Nombre del jugador]", PlayerPrefsManager.getPlayerPrefs("username"));
-                    stringFinal = final;
+                    stringFinal = stringFinal.Replace("[Nombre del jugador]", PlayerPrefsManager.getPlayerPrefs("username"));
                 }else if (stringFinal.IndexOf("[nombre del jugador]") != -1)
                 {
-                    string final = stringFinal;
-                    final = final.Replace("[nombre del jugador]", PlayerPrefsManager.getPlayerPrefs("username"));
-                    stringFinal = final;
+                    stringFinal = stringFinal.Replace("[nombre del jugador]", PlayerPrefsManager.getPlayerPrefs("username"));
                 }
                     
 

@@ -114,9 +114,7 @@ public class PlayerPrefsManager : MonoBehaviour {
 
 		// Single quotes keep the literal readable in C#; a stored value holds none by now, so
 		// swapping them all for double quotes only touches the literal.
-		string result = data.Replace("'", "\"");
-
-		return result;
+		return data.Replace("'", "\"");
 	}
 	// deleteAllPlayerPrefs
 	public static void deleteAllPlayerPrefs(){

@@ -40,8 +40,7 @@ public class PopupTexts : MonoBehaviour {
 			foreach (UnityEngine.UI.Text t in list) {
 
 				if (t.name.IndexOf ("minijuego") != -1) {
-					string texto = findTextObject(t);
-					t.text = texto;
+					t.text = findTextObject(t);
 				}
 			}
 		}
@@ -61,13 +60,9 @@ public class PopupTexts : MonoBehaviour {
 				// Only one casing of the placeholder is replaced; a text holding both casings
 				// keeps the lowercase one.
 				if (result.IndexOf ("[Nombre del jugador]") != -1) {
-					string stemp = result;
-					stemp = stemp.Replace("[Nombre del jugador]", PlayerPrefsManager.getPlayerPrefs ("username"));
-					result = stemp;
+					result = result.Replace("[Nombre del jugador]", PlayerPrefsManager.getPlayerPrefs ("username"));
 				} else if (result.IndexOf ("[nombre del jugador]") != -1) {
-					string stemp = result;
-					stemp = stemp.Replace("[nombre del jugador]", PlayerPrefsManager.getPlayerPrefs ("username"));
-					result = stemp;
+					result = result.Replace("[nombre del jugador]", PlayerPrefsManager.getPlayerPrefs ("username"));
 				}
 
 				break;

@@ -45,7 +45,7 @@ public class blockScript : MonoBehaviour {
             // Random.value is in [0,1], so powerupChance 0.1 drops a bonus about one time in ten.
             if (Random.value < powerupChance)
             {
-                GameObject powerupTemp = (GameObject)Instantiate(powerup, new Vector3(transform.position.x, transform.position.y, 1.5f),
+                Instantiate(powerup, new Vector3(transform.position.x, transform.position.y, 1.5f),
                     Quaternion.Euler(new Vector3(0f,0f,90)));
             }
 
