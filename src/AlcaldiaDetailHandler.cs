@@ -380,9 +380,9 @@ public class AlcaldiaDetailHandler : MonoBehaviour
 		{
 			// Prices are parsed with int.Parse, so a non-integer stored price throws before any
 			// coins are spent.
-			int element1AValue = int.Parse(PlayerPrefsManager.getPlayerPrefs("coins" + GameIndex + "A"));
-			if (totalCoins >= element1AValue) {
-				diffTotalCoins = totalCoins - element1AValue;
+			int elementAValue = int.Parse(PlayerPrefsManager.getPlayerPrefs("coins" + GameIndex + "A"));
+			if (totalCoins >= elementAValue) {
+				diffTotalCoins = totalCoins - elementAValue;
 				// Coins are written before the bought flag. An exception in the later parses would
 				// leave coins spent while the item still shows as not bought.
 				PlayerPrefsManager.setPlayerPrefs("totalCoins", diffTotalCoins.ToString());
@@ -405,9 +405,9 @@ public class AlcaldiaDetailHandler : MonoBehaviour
 		{
 			if (!itemBbought) {
 				if (itemAbought) {
-					int element1BValue = int.Parse(PlayerPrefsManager.getPlayerPrefs("coins" + GameIndex + "B"));
-					if (totalCoins >= element1BValue) {
-						diffTotalCoins = totalCoins - element1BValue;
+					int elementBValue = int.Parse(PlayerPrefsManager.getPlayerPrefs("coins" + GameIndex + "B"));
+					if (totalCoins >= elementBValue) {
+						diffTotalCoins = totalCoins - elementBValue;
 						PlayerPrefsManager.setPlayerPrefs("totalCoins", diffTotalCoins.ToString());
 						totalBonus = totalBonus + float.Parse(PlayerPrefsManager.getPlayerPrefs("bonus" + GameIndex + "B"));
 						PlayerPrefsManager.setPlayerPrefs("totalBonus", totalBonus.ToString());
@@ -429,9 +429,9 @@ public class AlcaldiaDetailHandler : MonoBehaviour
 		else if (i_item == 3 && !itemCbought)
 		{
 			if (itemAbought && itemBbought) {
-				int element1CValue = int.Parse(PlayerPrefsManager.getPlayerPrefs("coins" + GameIndex + "C"));
-				if (totalCoins >= element1CValue) {
-					diffTotalCoins = totalCoins - element1CValue;
+				int elementCValue = int.Parse(PlayerPrefsManager.getPlayerPrefs("coins" + GameIndex + "C"));
+				if (totalCoins >= elementCValue) {
+					diffTotalCoins = totalCoins - elementCValue;
 					PlayerPrefsManager.setPlayerPrefs("totalCoins", diffTotalCoins.ToString());
 					totalBonus = totalBonus + float.Parse(PlayerPrefsManager.getPlayerPrefs("bonus" + GameIndex + "C"));
 					PlayerPrefsManager.setPlayerPrefs("totalBonus", totalBonus.ToString());
@@ -879,11 +879,11 @@ public class AlcaldiaDetailHandler : MonoBehaviour
 			{25f, 25f, 25f}
 		};
 
-		private string PercentForGame(int gameIndex, int v)
+		private string PercentForGame(int gameIndex, int measure)
 		{
 			// The value is divided by 100 because "P2" multiplies by 100. For example, 3.62
 			// becomes 0.0362 and then "3.62 %", with separator and spacing set by the current
 			// culture.
-			return (reductionsPerfect[gameIndex - 1, v] / 100f).ToString("P2");
+			return (reductionsPerfect[gameIndex - 1, measure] / 100f).ToString("P2");
 		}
 	}
