@@ -24,8 +24,7 @@ public class ballController : MonoBehaviour {
 
       void OnCollisionEnter(Collision target)
     {
-        Vector3 noise;
-        noise = body.velocity;
+        Vector3 velocity = body.velocity;
         if(target.transform.tag == "Wall" )
         {
             if (playAudio)
@@ -38,7 +37,7 @@ public class ballController : MonoBehaviour {
             // Offset from the paddle centre times 8 bends the bounce, e.g. hitting 0.5 right of
             // centre adds 4 to x before normalising.
             float x = (transform.position.x - target.transform.position.x) * 8;
-            noise.x += x;
+            velocity.x += x;
         }
         if (target.transform.tag == "BallLost")
         {
@@ -47,9 +46,9 @@ public class ballController : MonoBehaviour {
         }
         // Normalising then scaling keeps the speed exactly ballSpeed whatever direction the
         // collision produced.
-        noise.Normalize();
-        noise *= ballSpeed;
-        body.velocity = noise;
+        velocity.Normalize();
+        velocity *= ballSpeed;
+        body.velocity = velocity;
         // Every collision raises speed by 0.1%, so after 100 bounces it is about 10.5% faster.
         ballSpeed *= 1.001f;
     }
@@ -61,11 +60,10 @@ public class ballController : MonoBehaviour {
     public void setBallSpeed()
     {
         ballSpeed = 12;
-        Vector3 noise;
-        noise = body.velocity;
-        noise.Normalize();
-        noise *= ballSpeed;
-        body.velocity = noise;
+        Vector3 velocity = body.velocity;
+        velocity.Normalize();
+        velocity *= ballSpeed;
+        body.velocity = velocity;
     }
 
     public void stopBall()

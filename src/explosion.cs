@@ -16,12 +16,12 @@ public class explosion : MonoBehaviour {
                 {
                     if (!(x == 0 && y ==0 && z == 0))
                     {
-                        GameObject explosion = (GameObject)Instantiate(explosionParticle,
+                        GameObject piece = (GameObject)Instantiate(explosionParticle,
                             new Vector3(transform.position.x + x * .2f, transform.position.y + y * .2f, transform.position.z + z * .2f),
                             Quaternion.identity);
                         // Pieces copy this object's material so they take the block's look.
-                        explosion.GetComponent<Renderer>().material = GetComponent<Renderer>().material;
-                        explosion.transform.Rotate(new Vector3(Random.value * 360, Random.value * 360, Random.value * 360));
+                        piece.GetComponent<Renderer>().material = GetComponent<Renderer>().material;
+                        piece.transform.Rotate(new Vector3(Random.value * 360, Random.value * 360, Random.value * 360));
                     }
                 }
             }

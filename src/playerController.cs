@@ -88,10 +88,10 @@ public class playerController : MonoBehaviour
 			if ( PlayerPrefsManager.getPlayerPrefs("SonidoFX")=="true" ){
 				GetComponent<AudioSource>().PlayOneShot(pew);
 			}
-			GameObject leftb = (GameObject) Instantiate (bullet, leftShootPos.transform.position, Quaternion.identity);
-			GameObject rightb = (GameObject) Instantiate (bullet, rightShootPos.transform.position, Quaternion.identity);
-			leftb.GetComponent<Rigidbody> ().velocity = new Vector3 (0, 20, 0);
-			rightb.GetComponent<Rigidbody> ().velocity = new Vector3 (0, 20, 0);
+			GameObject leftBullet = (GameObject) Instantiate (bullet, leftShootPos.transform.position, Quaternion.identity);
+			GameObject rightBullet = (GameObject) Instantiate (bullet, rightShootPos.transform.position, Quaternion.identity);
+			leftBullet.GetComponent<Rigidbody> ().velocity = new Vector3 (0, 20, 0);
+			rightBullet.GetComponent<Rigidbody> ().velocity = new Vector3 (0, 20, 0);
 		}
 
 		// Clamping runs after both input paths so neither the keyboard nor the pointer can push
