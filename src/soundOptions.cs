@@ -10,6 +10,12 @@ public class soundOptions : MonoBehaviour {
 	void Start () {
 		DontDestroyOnLoad (this);
 
+		// A new install gets the saved data's defaults once, before anything reads them.
+		if (!PlayerPrefs.HasKey ("FirstRun")) {
+			PlayerPrefsManager.deleteAllPlayerPrefs ();
+			PlayerPrefs.SetInt ("FirstRun", 0);
+		}
+
 		// Only the exact value "false" mutes it; any other stored value leaves sound on.
 		if (PlayerPrefsManager.getPlayerPrefs("SonidoFX")=="false") {
 			GetComponent<AudioSource>().mute = true;

@@ -9,11 +9,11 @@ public class CityTests
 	[Fact]
 	public void BootOpensTheCityAndKeepsTheSoundObjectMutedOnlyByFalse()
 	{
-		Game.Boot("SonidoFX", "false");
+		Game.BootReturning("SonidoFX", "false");
 		Assert.Equal("_Carbono2050", SceneManager.activeScene);
 		Assert.True(Game.Get<AudioSource>("SplashScreen").mute);
 
-		Game.Boot("SonidoFX", "true");
+		Game.BootReturning("SonidoFX", "true");
 		Assert.False(Game.Get<AudioSource>("SplashScreen").mute);
 	}
 

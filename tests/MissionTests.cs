@@ -80,6 +80,12 @@ public class MissionTests
 		Assert.True(Task.Run(() => Answer(true)).Wait(5000));
 		Assert.Equal(1, Game.Alpha("ImagePopupQuizQuestion"));
 		Assert.Equal("¿Qué bombilla gasta menos?", Game.Text("game-7-quiz-0-pregunta"));
+
+		// On a new install free play starts the quiz, with its questions.
+		Game.Boot();
+		Game.Run("click b_bienvenida-juegolibre", "click b_juegolibre-comenzar", "click b_mision-3", "click b_Quiz-3", "click b_quiz-comenzar");
+		Assert.Equal(1, Game.Alpha("ImagePopupQuizQuestion"));
+		Assert.NotEqual("", Game.Text("game-3-quiz-" + PlayerPrefs.GetInt("lorvilorQuestionIndex") + "-pregunta"));
 	}
 
 	[Fact]

@@ -72,6 +72,7 @@ namespace UnityEngine
 		public static int GetInt(string key) => ints.TryGetValue(key, out int v) ? v : 0;
 		public static void SetString(string key, string value) { ints.Remove(key); strings[key] = value; }
 		public static void SetInt(string key, int value) { strings.Remove(key); ints[key] = value; }
+		public static bool HasKey(string key) => strings.ContainsKey(key) || ints.ContainsKey(key);
 		public static void DeleteAll() { strings.Clear(); ints.Clear(); }
 
 		public static void Load(string path)
