@@ -251,6 +251,7 @@ public class WelcomeScreen : MonoBehaviour
 		loginCG.alpha = 1f;
 		loginCG.interactable = true;
 		loginCG.blocksRaycasts = true;
+		loginCG.GetComponent<Login>().ResetDialog();
 	}
 
 	public void fadeFromPreferenciasToSincronizar()

@@ -39,6 +39,11 @@ public class LoginTests
 		Assert.Equal("0", Game.Pref("element2A"));
 		Assert.Equal("4", Game.Pref("Percent"));
 
+		// Logged out and into free play in the same run, the login panel from Preferencias logs in again.
+		Game.Run("click Btn_preferencias", "click b_sesion", "click b_bienvenida-juegolibre", "click b_juegolibre-comenzar", "click Btn_preferencias", "click b_sesion");
+		Game.Run("type input_email ana@carbono.test", "type input_password clima2050", "click b_login-comenzar");
+		Assert.Equal("04%", Game.Text("t_percent"));
+
 		// A new player's missing values come as null and take the defaults.
 		Game.Boot();
 		Game.LogIn("luis@carbono.test", "verde");
