@@ -17,8 +17,8 @@ static class Game
 		Scenes.RegisterAll();
 	}
 
-	/// <summary>Fresh PlayerPrefs plus the given pairs, then the first scene, as at a first start.</summary>
-	public static void Boot(params string[] prefs) => Start(false, prefs);
+	/// <summary>Empty PlayerPrefs, then the first scene, as on a new install.</summary>
+	public static void Boot() => Start(false, new string[0]);
 
 	/// <summary>A returning player: the defaults a logout writes, FirstRun 1, then the given pairs.</summary>
 	public static void BootReturning(params string[] prefs) => Start(true, prefs);
